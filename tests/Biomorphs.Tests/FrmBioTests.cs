@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Numerics;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Biomorphs.Tests
+{
+    /// <summary>
+    /// Tests of the three jobs of the biomorph window and the drawing rules they rest on.
+    /// </summary>
+    public class FrmBioTests
+    {
+        private static readonly int Black = Color.Black.ToArgb();
+        private static readonly int White = Color.White.ToArgb();
+
+        /// <summary>
+        /// The picture that the form's pbImage shows.
+        /// </summary>
+        private static Image Shown(Form form)
+        {
+            FieldInfo field = typeof(frmBio).GetField("pbImage", BindingFlags.NonPublic | BindingFlags.Instance);
+            return ((PictureBox)field.GetValue(form)).Image;
+        }
+
+        /// <summary>
+        /// Runs the message loop that run starts, closing the first open form once done holds
+        /// for it or after 30 seconds.
+        /// </summary>
+        private static void RunUntil(Func<Form, bool> done, Action run)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(30);
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form form = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
+                    if (form != null && (done(form) || DateTime.Now > deadline))
+                        form.Close();
+                };
+                timer.Start();
+                run();
+            }
+        }
+
+        [Fact]
+        public void StartOpensTheBiomorphsWindowAndReturnsOnceItIsClosed()
+        {
+            string title = null;
+            RunUntil(form => (title = form.Text) == "Biomorphs" && Shown(form) != null,
+                () => typeof(frmBio).Assembly.EntryPoint.Invoke(null, null));
+
+            Assert.Equal("Biomorphs", title);
+            Assert.Empty(Application.OpenForms);
+        }
+
+        [Fact]
+        public void DrawShowsANewBlackAndWhiteBiomorphAfterTheFirst()
+        {
+            var seen = new List<Image>();
+            RunUntil(form =>
+            {
+                Image image = Shown(form);
+                if (image != null && !seen.Contains(image))
+                    seen.Add(image);
+                return seen.Count == 2;
+            }, () => Application.Run(new frmBio()));
+
+            Assert.Equal(2, seen.Count);
+            foreach (Bitmap bmp in seen)
+            {
+                Assert.Equal(new Size(640, 480), bmp.Size);
+                Assert.Equal(new[] { Black, White }, Enumerable.Range(0, 640 * 480)
+                    .Select(i => bmp.GetPixel(i % 640, i / 640).ToArgb()).Distinct().OrderBy(c => c));
+            }
+        }
+
+        [Fact]
+        public void CloseEndsTheDrawingLoop()
+        {
+            var form = new frmBio();
+            Image last = null;
+            RunUntil(f => (last = Shown(f)) != null, () => Application.Run(form));
+
+            // A loop that went on would show its next picture within the wait and one drawing;
+            // the closed form's picture box may have dropped the last one.
+            DateTime until = DateTime.Now.AddSeconds(5);
+            while (DateTime.Now < until)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+
+            Image now = Shown(form);
+            Assert.NotNull(last);
+            Assert.True(now == null || now == last);
+        }
+
+        [Fact]
+        public void BiomorphPaintsBoundedOrbitsBlackAndEscapesWhiteWithRowsFlipped()
+        {
+            using (var form = new frmBio())
+            {
+                MethodInfo biomorph = typeof(frmBio).GetMethod("BiomorphAsync", BindingFlags.NonPublic | BindingFlags.Instance);
+                Func<Complex, int, Bitmap> draw = (c, f) => ((Task<Bitmap>)biomorph.Invoke(form, new object[] { c, f })).Result;
+
+                // z^3 + 0.5i over -3 to 3: the point at x = 240, y = 120 stays small, its mirror at
+                // y = 359 escapes; y = 120 lands on row 359.
+                Bitmap cube = draw(new Complex(0, 0.5), 3);
+                Assert.Equal(Black, cube.GetPixel(240, 359).ToArgb());
+                Assert.Equal(White, cube.GetPixel(240, 120).ToArgb());
+
+                // Index 9 is cos z + z^4 + c over -8 to 8; another formula or row gives other colours.
+                Bitmap fallback = draw(new Complex(0.5, 0.5), 9);
+                Assert.Equal(Black, fallback.GetPixel(64, 431).ToArgb());
+                Assert.Equal(White, fallback.GetPixel(0, 479).ToArgb());
+            }
+        }
+    }
+}
