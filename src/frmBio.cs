@@ -173,11 +173,11 @@ namespace Biomorphs
             // current image and wait finish.
             while (!_stopBio)
             {
-                // Next(9) yields formulas 0 to 8, and each part of c falls in [0, 3), never
+                // Next(10) yields formulas 0 to 9, and each part of c falls in [0, 3), never
                 // negative.
                 pbImage.Image = await BiomorphAsync(
                     new Complex(rnd.NextDouble() * (rnd.Next(3) + 1), rnd.NextDouble() * (rnd.Next(3) + 1)),
-                    rnd.Next(9));
+                    rnd.Next(10));
 
                 await WaitmsAsync(1000);
             }
