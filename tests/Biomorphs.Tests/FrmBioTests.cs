@@ -16,8 +16,10 @@ namespace Biomorphs.Tests
     /// </summary>
     public class FrmBioTests
     {
-        private static readonly int Black = Color.Black.ToArgb();
-        private static readonly int White = Color.White.ToArgb();
+        /// <summary>
+        /// The two colours of a biomorph.
+        /// </summary>
+        private static readonly int Black = Color.Black.ToArgb(), White = Color.White.ToArgb();
 
         /// <summary>
         /// The picture that the form's pbImage shows.
@@ -48,6 +50,9 @@ namespace Biomorphs.Tests
             }
         }
 
+        /// <summary>
+        /// The entry point opens the Biomorphs window and returns once it is closed.
+        /// </summary>
         [Fact]
         public void StartOpensTheBiomorphsWindowAndReturnsOnceItIsClosed()
         {
@@ -59,6 +64,9 @@ namespace Biomorphs.Tests
             Assert.Empty(Application.OpenForms);
         }
 
+        /// <summary>
+        /// Once shown, the form draws one black-and-white 640x480 biomorph after another.
+        /// </summary>
         [Fact]
         public void DrawShowsANewBlackAndWhiteBiomorphAfterTheFirst()
         {
@@ -80,6 +88,9 @@ namespace Biomorphs.Tests
             }
         }
 
+        /// <summary>
+        /// Closing the form ends the drawing loop.
+        /// </summary>
         [Fact]
         public void CloseEndsTheDrawingLoop()
         {
@@ -101,6 +112,10 @@ namespace Biomorphs.Tests
             Assert.True(now == null || now == last);
         }
 
+        /// <summary>
+        /// BiomorphAsync colours bounded and escaping orbits, flips rows and falls back to the
+        /// default formula.
+        /// </summary>
         [Fact]
         public void BiomorphPaintsBoundedOrbitsBlackAndEscapesWhiteWithRowsFlipped()
         {
