@@ -174,10 +174,12 @@ namespace Biomorphs
             while (!_stopBio)
             {
                 // Next(10) yields formulas 0 to 9, and each part of c falls in [0, 3), never
-                // negative.
+                // negative. The picture shown before is disposed once the new one replaces it.
+                Image previous = pbImage.Image;
                 pbImage.Image = await BiomorphAsync(
                     new Complex(rnd.NextDouble() * (rnd.Next(3) + 1), rnd.NextDouble() * (rnd.Next(3) + 1)),
                     rnd.Next(10));
+                previous?.Dispose();
 
                 await WaitmsAsync(1000);
             }

@@ -70,22 +70,26 @@ namespace Biomorphs.Tests
         [Fact]
         public void DrawShowsANewBlackAndWhiteBiomorphAfterTheFirst()
         {
+            // Each picture is read while shown, as the form disposes it once the next replaces it.
             var seen = new List<Image>();
+            var sizes = new List<Size>();
+            var colours = new List<int[]>();
             RunUntil(form =>
             {
-                Image image = Shown(form);
-                if (image != null && !seen.Contains(image))
-                    seen.Add(image);
+                Bitmap bmp = (Bitmap)Shown(form);
+                if (bmp != null && !seen.Contains(bmp))
+                {
+                    seen.Add(bmp);
+                    sizes.Add(bmp.Size);
+                    colours.Add(Enumerable.Range(0, bmp.Width * bmp.Height).Select(i => bmp.GetPixel(i % bmp.Width, i / bmp.Width).ToArgb())
+                        .Distinct().OrderBy(c => c).ToArray());
+                }
                 return seen.Count == 2;
             }, () => Application.Run(new frmBio()));
 
-            Assert.Equal(2, seen.Count);
-            foreach (Bitmap bmp in seen)
-            {
-                Assert.Equal(new Size(640, 480), bmp.Size);
-                Assert.Equal(new[] { Black, White }, Enumerable.Range(0, 640 * 480)
-                    .Select(i => bmp.GetPixel(i % 640, i / 640).ToArgb()).Distinct().OrderBy(c => c));
-            }
+            Assert.Equal(new[] { new Size(640, 480), new Size(640, 480) }, sizes);
+            foreach (int[] found in colours)
+                Assert.Equal(new[] { Black, White }, found);
         }
 
         /// <summary>
