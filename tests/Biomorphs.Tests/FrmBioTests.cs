@@ -71,20 +71,20 @@ namespace Biomorphs.Tests
         public void DrawShowsANewBlackAndWhiteBiomorphAfterTheFirst()
         {
             // Each picture is read while shown, as the form disposes it once the next replaces it.
-            var seen = new List<Image>();
+            Image last = null;
             var sizes = new List<Size>();
             var colours = new List<int[]>();
             RunUntil(form =>
             {
                 Bitmap bmp = (Bitmap)Shown(form);
-                if (bmp != null && !seen.Contains(bmp))
+                if (bmp != null && bmp != last)
                 {
-                    seen.Add(bmp);
+                    last = bmp;
                     sizes.Add(bmp.Size);
                     colours.Add(Enumerable.Range(0, bmp.Width * bmp.Height).Select(i => bmp.GetPixel(i % bmp.Width, i / bmp.Width).ToArgb())
                         .Distinct().OrderBy(c => c).ToArray());
                 }
-                return seen.Count == 2;
+                return sizes.Count == 2;
             }, () => Application.Run(new frmBio()));
 
             Assert.Equal(new[] { new Size(640, 480), new Size(640, 480) }, sizes);
